@@ -48,9 +48,8 @@ public class AchievementsController : MonoBehaviour {
                 if (achievement.completed) {
                     if (!achievementsDictionary.ContainsKey(achievement.id)) {
                         Debug.LogError("No achievement with id: " + achievement.id);
+                        continue;
                     }
-                    // Runs even after the error log above, so an unknown completed id throws
-                    // KeyNotFoundException and stops the rest of the loop.
                     achievementsDictionary[achievement.id].Completed = true;
                 }
                 myAchievements += "\t" + achievement.id + " " + achievement.percentCompleted + " " + achievement.completed + " " + achievement.lastReportedDate + "\n";

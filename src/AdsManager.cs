@@ -213,6 +213,7 @@ public class AdsManager : MonoBehaviour {
             rewardedAdClosedDelegate = adClosedDelegate;
             rewardedAdFinished = false;
             rewardedAdMob.Show();
+            return true;
         }
         return false;
     }

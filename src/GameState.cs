@@ -1,0 +1,7 @@
+public enum GameState {
+    Menu,
+    Prepared,
+    Running,
+    Paused,
+    Killed,
+}
