@@ -1,0 +1,42 @@
+using System.Text;
+using Xunit;
+
+public class CloudSaveTests : SceneTest {
+
+    private string loaded;
+
+    public CloudSaveTests() {
+        scene.CloudSave.Initialize((data) => loaded = Encoding.UTF8.GetString(data));
+    }
+
+    private void Save(string text) {
+        scene.CloudSave.Save(Encoding.UTF8.GetBytes(text));
+    }
+
+    [Fact]
+    public void ASaveIsLoadedBack() {
+        LogIn();
+        Save("hello");
+        scene.CloudSave.Load();
+        Assert.Equal("hello", loaded);
+    }
+
+    [Fact]
+    public void LoadWhileSignedOutHandsNothingOn() {
+        Save("hello");
+        scene.CloudSave.Load();
+        Assert.Null(loaded);
+    }
+
+    [Fact]
+    public void AfterDeleteLoadHandsNothingOnAndSaveStillSaves() {
+        LogIn();
+        Save("hello");
+        scene.CloudSave.Delete();
+        scene.CloudSave.Load();
+        Assert.Null(loaded);
+        Save("again");
+        scene.CloudSave.Load();
+        Assert.Equal("again", loaded);
+    }
+}
