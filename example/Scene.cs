@@ -85,9 +85,6 @@ public class Scene {
         return scene;
     }
 
-    /// <summary>
-    /// Runs frames of 1/60 s for that long.
-    /// </summary>
     public static void Wait(float seconds) {
         for (int i = 0; i < Math.Round(seconds / FRAME); i++) {
             PlayerLoop.RunFrame(FRAME);

@@ -169,7 +169,7 @@ public class AdsManager : MonoBehaviour {
     }
 
     private IEnumerator InvokeDelayed(float delay, Action action) {
-        yield return delay;
+        yield return new WaitForSeconds(delay);
         action();
     }
 
@@ -192,12 +192,12 @@ public class AdsManager : MonoBehaviour {
         if ((numAdsShowed == 0 && showFirstAdInterval <= gamesWithoutAds) || 
             (numAdsShowed > 0 && showNextAdInterval <= gamesWithoutAds)) {
 
-            lastAdTime = Time.unscaledTime;
-
-            numAdsShowed++;
-            gamesWithoutAds = 0;
-
             if (interstitial.IsLoaded()) {
+                lastAdTime = Time.unscaledTime;
+
+                numAdsShowed++;
+                gamesWithoutAds = 0;
+
                 this.adClosedDelegate = adClosedDelegate;
                 interstitial.Show();
                 return true;

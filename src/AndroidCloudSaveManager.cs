@@ -48,16 +48,18 @@ public class AndroidCloudSaveManager : PlatformCloudSaveManager {
 
     private void OpenSaveGame() {
         // Every operation opens the slot first; conflicts are resolved by keeping the save with
-        // the longest playtime.
+        // the longest playtime. The flags are taken now, so a later request can't change this one.
+        bool saving = this.saving;
+        bool deleting = this.deleting;
         Platform.SavedGame.OpenWithAutomaticConflictResolution(
             FILE_NAME,
             DataSource.ReadCacheOrNetwork,
             ConflictResolutionStrategy.UseLongestPlaytime,
-            SaveGameOpened
+            (status, metadata) => SaveGameOpened(status, metadata, saving, deleting)
         );
     }
 
-    private void SaveGameOpened(SavedGameRequestStatus status, ISavedGameMetadata metadata) {
+    private void SaveGameOpened(SavedGameRequestStatus status, ISavedGameMetadata metadata, bool saving, bool deleting) {
         if (status != SavedGameRequestStatus.Success) {
             Debug.LogWarning("Error opening cloud save: " + status);
             return;

@@ -54,7 +54,7 @@ public class AdsTests : SceneTest {
         Assert.True(scene.Ads.IsRewardedAdReady());
         Assert.True(Rewarded());
         Assert.False(scene.Ads.IsRewardedAdReady());
-        Scene.Wait(2 * Scene.FRAME);
+        Scene.Wait(1f + 2 * Scene.FRAME);
         Assert.Equal(1, finished);
         Assert.Equal(0, closed);
         Assert.True(scene.Ads.IsRewardedAdReady());

@@ -14,10 +14,11 @@ public class CloudSaveTests : SceneTest {
     }
 
     [Fact]
-    public void ASaveIsLoadedBack() {
+    public void ASaveIsLoadedBackThoughLoadIsAskedBeforeTheSaveSlotOpens() {
         LogIn();
         Save("hello");
         scene.CloudSave.Load();
+        Scene.Wait(Scene.FRAME);
         Assert.Equal("hello", loaded);
     }
 
@@ -34,9 +35,11 @@ public class CloudSaveTests : SceneTest {
         Save("hello");
         scene.CloudSave.Delete();
         scene.CloudSave.Load();
+        Scene.Wait(Scene.FRAME);
         Assert.Null(loaded);
         Save("again");
         scene.CloudSave.Load();
+        Scene.Wait(Scene.FRAME);
         Assert.Equal("again", loaded);
     }
 }

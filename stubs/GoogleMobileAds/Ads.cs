@@ -22,7 +22,7 @@ namespace GoogleMobileAds.Api {
 
     public class InterstitialAd {
 
-        private readonly string adUnitId;
+        protected string adUnitId;
         private bool loaded;
 
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -48,46 +48,35 @@ namespace GoogleMobileAds.Api {
                 return;
             }
             loaded = false;
-            Console.WriteLine("[ads] interstitial " + adUnitId + " shown");
+            Console.WriteLine("[ads] " + adUnitId + " shown");
+            Watched();
             if (OnAdClosed != null) {
                 OnAdClosed(this, EventArgs.Empty);
             }
+        }
+
+        protected virtual void Watched() {
         }
     }
 
-    public class RewardBasedVideoAd {
+    public class RewardBasedVideoAd : InterstitialAd {
 
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
-        private string adUnitId;
-
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
+        private RewardBasedVideoAd() : base(null) {
+        }
+
         public void LoadAd(AdRequest request, string adUnitId) {
-            this.adUnitId = string.IsNullOrEmpty(adUnitId) ? null : adUnitId;
-            if (this.adUnitId == null && OnAdFailedToLoad != null) {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
-            }
+            this.adUnitId = adUnitId;
+            LoadAd(request);
         }
 
-        public bool IsLoaded() {
-            return adUnitId != null;
-        }
-
-        public void Show() {
-            if (adUnitId == null) {
-                return;
-            }
-            Console.WriteLine("[ads] rewarded video " + adUnitId + " shown and watched");
-            adUnitId = null;
+        protected override void Watched() {
             if (OnAdRewarded != null) {
                 OnAdRewarded(this, new Reward());
-            }
-            if (OnAdClosed != null) {
-                OnAdClosed(this, EventArgs.Empty);
             }
         }
     }

@@ -114,7 +114,7 @@ namespace GooglePlayGames.BasicApi.SavedGame {
     }
 
     /// <summary>
-    /// Saved games in memory by file name; opening a slot needs sign-in.
+    /// Saved games in memory by file name; opening a slot needs sign-in and, signed in, answers on the next frame.
     /// </summary>
     public class SavedGameClient {
 
@@ -130,7 +130,7 @@ namespace GooglePlayGames.BasicApi.SavedGame {
                 callback(SavedGameRequestStatus.AuthenticationError, null);
                 return;
             }
-            callback(SavedGameRequestStatus.Success, new Metadata { Description = filename });
+            PlayerLoop.callbacks.Add(() => callback(SavedGameRequestStatus.Success, new Metadata { Description = filename }));
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback) {
@@ -148,9 +148,6 @@ namespace GooglePlayGames.BasicApi.SavedGame {
             slots.Remove(metadata.Description);
         }
 
-        /// <summary>
-        /// A slot described by its file name.
-        /// </summary>
         private class Metadata : ISavedGameMetadata {
             public string Description { get; set; }
         }

@@ -71,6 +71,15 @@ namespace UnityEngine {
         public static float deltaTime { get; internal set; }
     }
 
+    public class WaitForSeconds {
+
+        internal readonly float end;
+
+        public WaitForSeconds(float seconds) {
+            end = Time.time + seconds;
+        }
+    }
+
     public static class Random {
 
         private static readonly System.Random random = new System.Random();

@@ -13,9 +13,11 @@ namespace UnityEngine {
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
 
+        internal static readonly List<System.Action> callbacks = new List<System.Action>();
+
         /// <summary>
-        /// One frame: Awake for new behaviours, Start, then time moves on, FixedUpdate, Update and one
-        /// step of each coroutine started before this frame's updates.
+        /// One frame: Awake for new behaviours, Start, then time moves on, plug-in callbacks, FixedUpdate,
+        /// Update and one step of each coroutine started before this frame's updates and done waiting.
         /// </summary>
         public static void RunFrame(float deltaTime) {
             while (waking.Count > 0) {
@@ -32,11 +34,17 @@ namespace UnityEngine {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.unscaledTime += deltaTime;
+            System.Action[] called = callbacks.ToArray();
+            callbacks.Clear();
+            foreach (System.Action callback in called) {
+                callback();
+            }
             KeyValuePair<MonoBehaviour, IEnumerator>[] running = coroutines.ToArray();
             Send(behaviours.ToArray(), "FixedUpdate");
             Send(behaviours.ToArray(), "Update");
             foreach (KeyValuePair<MonoBehaviour, IEnumerator> coroutine in running) {
-                if (coroutines.Contains(coroutine) && !coroutine.Value.MoveNext()) {
+                WaitForSeconds wait = coroutine.Value.Current as WaitForSeconds;
+                if (coroutines.Contains(coroutine) && (wait == null || wait.end <= Time.time) && !coroutine.Value.MoveNext()) {
                     coroutines.Remove(coroutine);
                 }
             }
@@ -46,6 +54,7 @@ namespace UnityEngine {
         /// Destroys every object, as loading another scene does.
         /// </summary>
         public static void Unload() {
+            callbacks.Clear();
             foreach (GameObject gameObject in gameObjects.ToArray()) {
                 Object.Destroy(gameObject);
             }
