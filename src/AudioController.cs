@@ -241,7 +241,7 @@ public class AudioController : MonoBehaviour {
         if (audioClips.Count == 0) {
             return null;
         }
-        return audioClips[UnityEngine.Random.Range(0, audioClips.Count)]; ;
+        return audioClips[UnityEngine.Random.Range(0, audioClips.Count)];
     }
 
     private AudioClip GetRandomAudioClip(AudioClip[] audioClips) {
