@@ -81,11 +81,11 @@ public class AudioController : MonoBehaviour {
     private void Awake() {
         baseStarPitch = starAudioSource.pitch;
 
-        MessageKit<bool>.addObserver(MessageType.SoundEnabledCanged, OnSoundEnabledChanged);
+        MessageKit<bool>.addObserver(MessageType.SoundEnabledChanged, OnSoundEnabledChanged);
     }
 
     private void OnDestroy() {
-        MessageKit<bool>.removeObserver(MessageType.SoundEnabledCanged, OnSoundEnabledChanged);
+        MessageKit<bool>.removeObserver(MessageType.SoundEnabledChanged, OnSoundEnabledChanged);
     }
 
     public void PlayMenuMusic() {

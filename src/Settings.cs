@@ -14,7 +14,7 @@ public class Settings {
                 return;
             }
             soundEnabled = value;
-            MessageKit<bool>.post(MessageType.SoundEnabledCanged, soundEnabled);
+            MessageKit<bool>.post(MessageType.SoundEnabledChanged, soundEnabled);
         }
     }
 
