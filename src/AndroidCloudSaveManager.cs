@@ -66,9 +66,7 @@ public class AndroidCloudSaveManager : PlatformCloudSaveManager {
         }
 
         if (saving) {
-            SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-            SavedGameMetadataUpdate updatedMetaData = builder
-                .Build();
+            SavedGameMetadataUpdate updatedMetaData = new SavedGameMetadataUpdate.Builder().Build();
             Platform.SavedGame.CommitUpdate(metadata, updatedMetaData, dataToSave, SaveGameWritten);
         } else if (deleting) {
             Platform.SavedGame.Delete(metadata);
